@@ -2,6 +2,7 @@
 // as the scene loader does. Positions are in units; the ground's top is at y = 0, the cat starts at x = 0.
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.Events;
 
 public static class Level {
     public static void Load() {
@@ -28,8 +29,84 @@ public static class Level {
             "sounds", "bell1 bell2 bell3 bell4 bell5 bird jump sound7 land meow sound10 close open break pickup"
                 .Split(' ').Select(name => new AudioClip { name = name }).ToList()));
 
-        Add<CamFollow>(Obj("Camera", 0, 0.5f), "target", cat.transform);
+        var camera = Obj("Camera", 0, 0.5f);
+        Add<CamFollow>(camera, "target", cat.transform);
+
+        // Right of the start: the windows, the couple, the bells and the exit.
+        Window(Obj("Window", 2, 1));
+        var pie = Engine.Prefab(Obj("Pie", 0, 0, "Pie"));
+        Box(pie, 0.5f, 0.5f, true);
+        Show(pie, "pie");
+        var pieWindow = Window(Obj("PieWindow", 4.5f, 1));
+        pieWindow.isPieable = true;
+        Set(pieWindow, "pie", pie);
+        var visitor = Engine.Prefab(Obj("Visitor", 0, 0));
+        Show(visitor, "visitor");
+        var spawner = Obj("CWindow", 7, 1);
+        Window(spawner, Add<CWindow>(spawner, "toSpawn", visitor).Spawn);
+
+        var love = Obj("Love", 13, 0.25f, "Love");
+        Box(love, 0.5f, 0.5f);
+        Show(love, "heart");
+        love.active = false;
+        var man = Engine.Prefab(Obj("Man", 0, 0));
+        Show(man, "man");
+        var woman = Engine.Prefab(Obj("Woman", 0, 0));
+        Show(woman, "woman");
+        var couple = Add<Couple>(Obj("Couple", 10, 2), "LoveObj", love, "hepMan", man, "hepWoman", woman);
+        Set(couple, "door1", Window(Obj("CoupleWindow1", 9.5f, 1), couple.CheckWindows));
+        Set(couple, "door2", Window(Obj("CoupleWindow2", 10.5f, 1), couple.CheckWindows));
+
+        var goldenBell = Obj("GoldenBell", 28.5f, 0.25f, "Bell");
+        Box(goldenBell, 0.5f, 0.5f);
+        Show(goldenBell, "golden-bell");
+        goldenBell.active = false;
+        Add<BellsManager>(Obj("BellsManager", 0, 0), "goldenBell", goldenBell, "code", new[] { 1, 3, 5, 2, 4 });
+        for (int code = 1; code <= 5; code++) {
+            var bell = Obj("Bell" + code, 13.5f + 2.5f * code, 1);
+            Box(bell, 0.5f, 0.5f, true);
+            Show(bell, "bell");
+            Add<Bell>(bell, "code", code);
+        }
+        var fader = Child(camera, "Fader");
+        var fade = Add<FadeIn>(fader);
+        var black = Add<SpriteRenderer>(fader, "sprite", new Sprite { name = "black" }, "color", new Color(0, 0, 0, 0));
+        Window(Obj("ExitWindow", 31, 1), () => fade.Fadein(black)).bellLock = true;
+
+        // Left of the start: the bird, the vase door, and the pot on the ledge above its trap.
+        var bird = Obj("Bird", -2, 1);
+        Box(bird, 0.5f, 0.5f, true);
+        Add<Animator>(bird);
+        Add<Bird>(bird);
+        var vaseman = Engine.Prefab(Obj("Vaseman", -4, 2.25f));
+        Add<Animator>(vaseman);
+        Show(vaseman, "vaseman");
+        var vaseDoor = Obj("VaseDoor", -4, 1);
+        var door = Window(vaseDoor, Add<VaseDoor>(vaseDoor, "vaseman", vaseman).Spawn);
+        Add<DoorTeleporter>(vaseDoor, "myDoor", door, "teleportTo", new Vector2(0, 0.5f));
+        var pot = Obj("Pot", -9.5f, 1.25f, "Pot");
+        Box(pot, 0.5f, 0.5f);
+        Add<Rigidbody2D>(pot);
+        Show(pot, "pot");
+        var broken = Obj("Broken", -11, 0.1f);
+        broken.active = false;
+        Add<BrakeThePot>(Box(Obj("PotTrap", -11, 0.45f), 2, 0.9f, true).gameObject, "brokenPot", new Sprite { name = "pot-broken" },
+            "door", door, "toDisAble", Obj("ToDisable", -9.5f, 2), "broken", broken);
     }
+
+    /// <summary>
+    /// Makes the object a window that auto-closes, with the calls its opening makes.
+    /// </summary>
+    static Window Window(GameObject go, params UnityAction[] onOpen) {
+        Box(go, 1, 1, true);
+        Show(go, "window-closed");
+        var opened = new UnityEvent();
+        foreach (var call in onOpen) opened.AddPersistentCall(call);
+        return Add<Window>(go, "closedWindow", go.GetComponent<SpriteRenderer>().sprite, "openWindow", new Sprite { name = "window-open" },
+            "autoClose", true, "onOpenEvent", opened, "onCloseEvent", new UnityEvent());
+    }
+
+    static void Show(GameObject go, string sprite) => Add<SpriteRenderer>(go, "sprite", new Sprite { name = sprite });
 
     static GameObject Obj(string name, float x, float y, string tag = "Untagged") {
         var go = new GameObject(name) { tag = tag };

@@ -11,6 +11,8 @@ public class JobTests {
 
     static Rigidbody2D Body => Cat.GetComponent<Rigidbody2D>();
 
+    static string SpriteOf(string name) => Find(name).GetComponent<SpriteRenderer>().sprite.name;
+
     static void WalkTo(float x) {
         var key = x > Cat.transform.position.x ? "D" : "A";
         for (int i = 0; i < 1000 && (x - Cat.transform.position.x) * (key == "D" ? 1 : -1) > 0.1f; i++) Play(key);
@@ -72,5 +74,106 @@ public class JobTests {
         Play("D*40");
         var camera = Find("Camera").transform.position.x;
         Assert.InRange(camera, 0.1f, Cat.transform.position.x - 0.5f);
+    }
+
+    [Fact]
+    public void AMeowOpensAWindowUntilItsDelayButNotOneLockedWithoutTheBell() {
+        WalkTo(2);
+        Play("M", "_");
+        Assert.Equal("window-open", SpriteOf("Window"));
+        Assert.Contains("♪ open", Engine.log);
+        Play("_*75");
+        Assert.Equal("window-closed", SpriteOf("Window"));
+        Assert.Contains("♪ close", Engine.log);
+        WalkTo(31);
+        Play("M", "_");
+        Assert.Equal("window-closed", SpriteOf("ExitWindow"));
+        Assert.Single(Engine.log, "♪ open");
+    }
+
+    [Fact]
+    public void ThePieRaisesMaxSpeedForSixSeconds() {
+        var controller = Cat.GetComponent<Controller2D>();
+        WalkTo(4.5f);
+        Play("M", "_*2");
+        Assert.Equal(8, controller.maxSpeed);
+        Assert.True(Find("speedEffect").active);
+        WalkTo(8);
+        Play("_*300");
+        Assert.Equal(4, controller.maxSpeed);
+        Assert.False(Find("speedEffect").active);
+        Assert.True(Find("Pie").active);
+    }
+
+    [Fact]
+    public void BothCoupleWindowsAtOnceBringTheCoupleAndThenLove() {
+        WalkTo(10);
+        Play("M", "_");
+        Assert.NotNull(Find("Man"));
+        Assert.NotNull(Find("Woman"));
+        Play("_*100");
+        Assert.Equal("window-open", SpriteOf("CoupleWindow1"));
+        Assert.False(Find("Love").active);
+        Play("_*20");
+        Assert.True(Find("Love").active);
+        WalkTo(14);
+        Assert.Null(Find("Love"));
+        Assert.Equal(11, Cat.GetComponent<Controller2D>().jumpHieght);
+    }
+
+    [Fact]
+    public void TheBrokenPotKeepsTheVaseDoorOpenAndItsSecondMeowTeleports() {
+        BrakeThePot.isBoken = false;
+        WalkTo(-4);
+        Play("M", "_*80");
+        Assert.Equal("window-closed", SpriteOf("VaseDoor"));
+        Assert.NotNull(Find("Vaseman"));
+        Play("_*171");
+        Assert.Null(Find("Vaseman"));
+        Play("A*30", "A+Space*35", "A*40", "_*30");
+        Assert.Contains("♪ break", Engine.log);
+        Play("D+Space*35");
+        WalkTo(-4);
+        Play("M", "_*260");
+        Assert.Equal("window-open", SpriteOf("VaseDoor"));
+        Assert.NotNull(Find("Vaseman"));
+        Assert.InRange(Cat.transform.position.x, -5, -3);
+        Play("M", "_");
+        Assert.InRange(Cat.transform.position.x, -0.1f, 0.1f);
+    }
+
+    [Fact]
+    public void TheSecretRingsShowTheGoldenBellThatOpensTheExit() {
+        foreach (var code in new[] { 2, 1, 3, 5, 2, 4 }) {
+            Assert.False(Find("GoldenBell").active);
+            WalkTo(13.5f + 2.5f * code);
+            Play("M", "_");
+            Assert.Contains("♪ bell" + code, Engine.log);
+        }
+        Assert.True(Find("GoldenBell").active);
+        WalkTo(31);
+        Assert.True(Cat.GetComponent<CatController>().hasBell);
+        Play("M", "_*80");
+        Assert.Equal(1, Application.loadedLevel);
+        Assert.Contains("level 1", Engine.log);
+    }
+
+    [Fact]
+    public void AMeowPlaysTheBirdFor27Seconds() {
+        WalkTo(-2);
+        Play("M", "_");
+        var animator = Find("Bird").GetComponent<Animator>();
+        Assert.Contains("♪ bird", Engine.log);
+        Assert.Equal("an", animator.state);
+        Assert.True(animator.GetBool("play"));
+        Play("_*135");
+        Assert.False(animator.GetBool("play"));
+    }
+
+    [Fact]
+    public void TheCWindowSpawnsItsPrefabAtItsPlace() {
+        WalkTo(7);
+        Play("M", "_");
+        Assert.Equal(Find("CWindow").transform.position, Find("Visitor").transform.position);
     }
 }
