@@ -3,6 +3,7 @@
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.UI;
 
 public static class Level {
     public static void Load() {
@@ -73,6 +74,25 @@ public static class Level {
         var black = Add<SpriteRenderer>(fader, "sprite", new Sprite { name = "black" }, "color", new Color(0, 0, 0, 0));
         Window(Obj("ExitWindow", 31, 1), () => fade.Fadein(black)).bellLock = true;
 
+        // Further right: the stranger's chat, and the wheel that the arrow keys spin.
+        var nextButton = Obj("NextButton", 35, 3);
+        nextButton.active = false;
+        Add<ChatManager>(Obj("ChatManager", 0, 0), "nextButton", Add<Button>(nextButton));
+        var line = Engine.Prefab(Obj("Line", 0, 0));
+        Add<Text>(line);
+        var stranger = Obj("Stranger", 35, 1);
+        Box(stranger, 3, 2, true);
+        Add<Animator>(stranger);
+        var chat = Add<Chat>(stranger, "text", line, "textHolder", Obj("TextHolder", 35, 2.5f).transform);
+        Set(chat, "events", new List<Button.ButtonClickedEvent> {
+            Calls<Button.ButtonClickedEvent>(() => chat.Print("Hello, cat.")),
+            Calls<Button.ButtonClickedEvent>(() => chat.Print("Meow at that window."), chat.first),
+            Calls<Button.ButtonClickedEvent>(chat.sec)
+        });
+        var wheel = Obj("Wheel", 40, 1);
+        Add<Rigidbody>(wheel);
+        Add<ExampleWheelController>(wheel, "acceleration", 50f, "motionVectorRenderer", Add<Renderer>(wheel, "material", new Material()));
+
         // Left of the start: the bird, the vase door, and the pot on the ledge above its trap.
         var bird = Obj("Bird", -2, 1);
         Box(bird, 0.5f, 0.5f, true);
@@ -100,10 +120,14 @@ public static class Level {
     static Window Window(GameObject go, params UnityAction[] onOpen) {
         Box(go, 1, 1, true);
         Show(go, "window-closed");
-        var opened = new UnityEvent();
-        foreach (var call in onOpen) opened.AddPersistentCall(call);
         return Add<Window>(go, "closedWindow", go.GetComponent<SpriteRenderer>().sprite, "openWindow", new Sprite { name = "window-open" },
-            "autoClose", true, "onOpenEvent", opened, "onCloseEvent", new UnityEvent());
+            "autoClose", true, "onOpenEvent", Calls<UnityEvent>(onOpen), "onCloseEvent", new UnityEvent());
+    }
+
+    static T Calls<T>(params UnityAction[] calls) where T : UnityEvent, new() {
+        var e = new T();
+        foreach (var call in calls) e.AddPersistentCall(call);
+        return e;
     }
 
     static void Show(GameObject go, string sprite) => Add<SpriteRenderer>(go, "sprite", new Sprite { name = sprite });

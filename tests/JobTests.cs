@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 using static Program;
 
 // One class, so the tests run one after another on the one scene.
@@ -175,5 +176,38 @@ public class JobTests {
         WalkTo(7);
         Play("M", "_");
         Assert.Equal(Find("CWindow").transform.position, Find("Visitor").transform.position);
+    }
+
+    [Fact]
+    public void TheChatRunsItsEventsOnClickOrMeowAndHidesItsButtonAfterOrOnLeaving() {
+        WalkTo(35);
+        var button = Find("NextButton");
+        Assert.True(button.active);
+        Play("Click");
+        Assert.Equal("Hello, cat.", Find("Line").GetComponent<Text>().text);
+        Assert.True(Find("Stranger").GetComponent<Animator>().GetBool("is"));
+        Play("M", "_");
+        Assert.Equal(2, Engine.objects.Count(o => o.name == "Line"));
+        Assert.Contains("1", Engine.log);
+        Play("Click");
+        Assert.Contains("2", Engine.log);
+        Assert.False(button.active);
+        WalkTo(30);
+        WalkTo(35);
+        Assert.True(button.active);
+        WalkTo(38);
+        Assert.False(button.active);
+    }
+
+    [Fact]
+    public void TheArrowsSpinTheWheelItsMotionAmountWithinAQuarter() {
+        var floats = Find("Wheel").GetComponent<Renderer>().material.floats;
+        var motionAmount = Shader.PropertyToID("_MotionAmount");
+        Play("UpArrow*10");
+        Assert.Equal(0.1f, floats[motionAmount], 0.001f);
+        Play("UpArrow*30");
+        Assert.Equal(0.25f, floats[motionAmount]);
+        Play("DownArrow*100");
+        Assert.Equal(-0.25f, floats[motionAmount]);
     }
 }
