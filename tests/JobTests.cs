@@ -160,7 +160,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void AMeowPlaysTheBirdFor27Seconds() {
+    public void AMeowPlaysTheBirdForTwoPointSevenSeconds() {
         WalkTo(-2);
         Play("M", "_");
         var animator = Find("Bird").GetComponent<Animator>();

@@ -206,7 +206,11 @@ namespace UnityEngine {
                 ?.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null);
         }
 
+        /// <summary>
+        /// Sends the message to each behaviour of the object, unless it is destroyed (a scene loaded since).
+        /// </summary>
         internal static void SendToBehaviours(GameObject target, string message, object arg) {
+            if (target.destroyed) return;
             foreach (var behaviour in target.components.OfType<MonoBehaviour>().ToList()) Send(behaviour, message, arg);
         }
 
