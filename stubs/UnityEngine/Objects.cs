@@ -144,7 +144,7 @@ namespace UnityEngine {
         internal static HashSet<KeyCode> held = new HashSet<KeyCode>(), last = new HashSet<KeyCode>();
         static readonly List<(double due, MonoBehaviour owner, Action call)> timers = new List<(double, MonoBehaviour, Action)>();
         static int frame;
-        static double time => frame * 0.02;
+        static double time => frame * (double)deltaTime;
 
         public static void Print(string line) {
             log.Add(line);
