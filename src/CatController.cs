@@ -16,6 +16,7 @@ public class CatController : MonoBehaviour {
     [SerializeField] private KeyCode meowKey;
     [SerializeField] private GameObject meowObj;
     private GameObject pie;
+    private readonly Queue<GameObject> pies = new Queue<GameObject>();
     [SerializeField] private GameObject sounder;
     [SerializeField] private GameObject speedEffect;
 
@@ -93,11 +94,12 @@ public class CatController : MonoBehaviour {
 
     /// <summary>
     /// Adds the speed boost for 6 seconds and hides the pie, which comes back when the boost ends.
-    /// A second pie picked up in that time overwrites pie, so the first one is never shown again.
+    /// Each pie comes back when its own boost ends.
     /// </summary>
     private void ActivatePie() {
         controller2D.maxSpeed += pieSpeedBoost;
         pie.SetActive(false);
+        pies.Enqueue(pie);
         Invoke("DisactivatePie", 6f);
         speedEffect.active = true;
     }
@@ -107,7 +109,7 @@ public class CatController : MonoBehaviour {
     /// </summary>
     private void DisactivatePie() {
         controller2D.maxSpeed -= pieSpeedBoost;
-        pie.active = true;
+        pies.Dequeue().active = true;
         pie = null;
         speedEffect.active = false;
     }

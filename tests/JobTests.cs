@@ -93,17 +93,21 @@ public class JobTests {
     }
 
     [Fact]
-    public void ThePieRaisesMaxSpeedForSixSeconds() {
+    public void ThePieRaisesMaxSpeedForSixSecondsAndEachPieComesBack() {
         var controller = Cat.GetComponent<Controller2D>();
         WalkTo(4.5f);
         Play("M", "_*2");
         Assert.Equal(8, controller.maxSpeed);
         Assert.True(Find("speedEffect").active);
+        var second = UnityEngine.Object.Instantiate(Find("Pie"), new Vector3(6, 0.625f, 0), Quaternion.identity);
+        second.SetActive(true);
         WalkTo(8);
+        Assert.Equal(12, controller.maxSpeed);
         Play("_*300");
         Assert.Equal(4, controller.maxSpeed);
         Assert.False(Find("speedEffect").active);
         Assert.True(Find("Pie").active);
+        Assert.True(second.active);
     }
 
     [Fact]
