@@ -103,6 +103,10 @@ public class Controller2D : MonoBehaviour {
             SetAnim(animStates.stop);
         }
 
+        if (Input.GetKeyUp(downKey)) {
+            canMove = true;
+        }
+
         if (Input.GetKeyDown(jumpKey)) {
 
             Jump();
