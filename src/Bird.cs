@@ -11,8 +11,8 @@ public class Bird : MonoBehaviour {
             // beginning.
             GetComponent<Animator>().Play("an", -1, 0f);
             GetComponent<Animator>().SetBool("play", true);
-            // Clears the play flag after 2.7 seconds; a second meow before then queues another
-            // StopAnim call.
+            // Clears the play flag 2.7 seconds after the last meow.
+            CancelInvoke("StopAnim");
             Invoke("StopAnim", 2.7f);
             CatController.cat.GetComponent<CatController>().PlaySound(5);
         }

@@ -99,8 +99,10 @@ namespace UnityEngine {
         internal bool started;
 
         public void Invoke(string methodName, float time) {
-            Engine.After(time, this, () => Engine.Send(this, methodName));
+            Engine.After(time, this, () => Engine.Send(this, methodName), methodName);
         }
+
+        public void CancelInvoke(string methodName) => Engine.Cancel(this, methodName);
 
         public void StartCoroutine(IEnumerator routine) {
             Engine.Resume(this, routine);
@@ -142,7 +144,7 @@ namespace UnityEngine {
         public static readonly List<GameObject> objects = new List<GameObject>();
         public static readonly List<string> log = new List<string>();
         internal static HashSet<KeyCode> held = new HashSet<KeyCode>(), last = new HashSet<KeyCode>();
-        static readonly List<(double due, MonoBehaviour owner, Action call)> timers = new List<(double, MonoBehaviour, Action)>();
+        static readonly List<(double due, MonoBehaviour owner, Action call, string name)> timers = new List<(double, MonoBehaviour, Action, string)>();
         static int frame;
         static double time => frame * (double)deltaTime;
 
@@ -184,12 +186,14 @@ namespace UnityEngine {
             foreach (var behaviour in Active<MonoBehaviour>()) Send(behaviour, "Update");
             var due = timers.FindAll(t => t.due <= time + 0.001f);
             timers.RemoveAll(due.Contains);
-            foreach (var (_, owner, call) in due) {
+            foreach (var (_, owner, call, _) in due) {
                 if (owner == null || owner) call();
             }
         }
 
-        internal static void After(float delay, MonoBehaviour owner, Action call) => timers.Add((time + delay, owner, call));
+        internal static void After(float delay, MonoBehaviour owner, Action call, string name = null) => timers.Add((time + delay, owner, call, name));
+
+        internal static void Cancel(MonoBehaviour owner, string name) => timers.RemoveAll(t => t.owner == owner && t.name == name);
 
         /// <summary>
         /// Runs the coroutine to its next yield: a WaitForSeconds resumes it by time, anything else next frame.
