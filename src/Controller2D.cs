@@ -209,12 +209,12 @@ public class Controller2D : MonoBehaviour {
     private bool IsOnGround() {
         // Two small circles under the left and right edges count as ground, so standing on a ledge
         // with one edge still works.
-        Collider2D cleftmid = Physics2D.OverlapCircle((Vector2) transform.position + (Vector2.up * groundChckYOffcet)+(Vector2.right*rightOffset), 0.15f, groundLayer);
-        if (cleftmid) {
+        Collider2D rightGround = Physics2D.OverlapCircle((Vector2) transform.position + (Vector2.up * groundChckYOffcet)+(Vector2.right*rightOffset), 0.15f, groundLayer);
+        if (rightGround) {
             return true;
         }
-        Collider2D crightmid = Physics2D.OverlapCircle((Vector2)transform.position + (Vector2.up * groundChckYOffcet) + (Vector2.right * -rightOffset), 0.15f, groundLayer);
-        if (crightmid) {
+        Collider2D leftGround = Physics2D.OverlapCircle((Vector2)transform.position + (Vector2.up * groundChckYOffcet) + (Vector2.right * -rightOffset), 0.15f, groundLayer);
+        if (leftGround) {
             return true;
         }
         Debug.DrawLine((Vector2)transform.position, (Vector2)transform.position + (Vector2.up * groundChckYOffcet) + (Vector2.right * rightOffset), Color.yellow, 1f);
