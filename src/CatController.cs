@@ -51,10 +51,10 @@ public class CatController : MonoBehaviour {
     /// </summary>
     public void CornerControl() {
         RaycastHit2D upChck = Physics2D.Raycast((Vector2)transform.position + cornerUpOffset * (Vector2)transform.localScale, (Vector2)transform.localScale*Vector2.right, 0.1f);
-        Debug.DrawRay((Vector3)((Vector2)transform.position + cornerUpOffset * (Vector2)transform.localScale), (Vector3)((Vector2)transform.localScale * Vector2.right), Color.yellow);
+        Debug.DrawRay((Vector2)transform.position + cornerUpOffset * (Vector2)transform.localScale, (Vector2)transform.localScale * Vector2.right, Color.yellow);
 
         RaycastHit2D downChck = Physics2D.Raycast((Vector2)transform.position + cornerDownOffset * (Vector2)transform.localScale, (Vector2)transform.localScale * Vector2.right, 0.1f);
-        Debug.DrawRay((Vector3)((Vector2)transform.position + cornerDownOffset * (Vector2)transform.localScale), (Vector3)((Vector2)transform.localScale * Vector2.right), Color.yellow);
+        Debug.DrawRay((Vector2)transform.position + cornerDownOffset * (Vector2)transform.localScale, (Vector2)transform.localScale * Vector2.right, Color.yellow);
 
         // A hit low but none high means a ledge corner the cat could climb over.
         if (downChck.collider != null && upChck.collider == null) {
